@@ -416,6 +416,8 @@ namespace DAL.Masterdaten
 
             ExceuteSQL(ScriptFirma);
 
+            if (dsMasterDaten.Tables["master_firmen"] == null) Fill();
+
             DataTable tblMasterFirmen
                 = dsMasterDaten.Tables["master_firmen"];
 

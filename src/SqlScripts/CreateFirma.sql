@@ -1,0 +1,14 @@
+-- Tabellen einer neuen Firma $PRÄFIX$: ihre Berechtigungen mit dem Firmenadministrator $BENUTZERNAME$,
+-- und die Textbausteine ihrer Artikeltabelle $ARTIKEL$, die sie mit anderen Firmen teilen kann
+CREATE TABLE $PRÄFIX$_Berechtigungen (
+    ID uuid PRIMARY KEY,
+    Benutzername varchar(35) NOT NULL UNIQUE
+);
+
+INSERT INTO $PRÄFIX$_Berechtigungen (ID, Benutzername) VALUES (gen_random_uuid(), '$BENUTZERNAME$');
+
+CREATE TABLE IF NOT EXISTS $TEXTBAUSTEINE$ (
+    ID uuid PRIMARY KEY,
+    Artikel uuid REFERENCES $ARTIKEL$ (ID),
+    Text varchar(1000) NOT NULL
+);
