@@ -478,6 +478,8 @@ namespace DAL.Masterdaten
 
         public void DeleteBenutzer(Guid ID)
         {
+            if (dsMasterDaten.Tables["master_benutzer"] == null) Fill();
+
             DataTable tblMasterBenutzer
                 = dsMasterDaten.Tables["master_benutzer"];
 
@@ -497,6 +499,8 @@ namespace DAL.Masterdaten
 
         public void UpdateBenutzer(Guid ID, string Benutzername, string Passwort)
         {
+            if (dsMasterDaten.Tables["master_benutzer"] == null) Fill();
+
             DataTable tblMasterBenutzer
                 = dsMasterDaten.Tables["master_benutzer"];
 
@@ -520,6 +524,8 @@ namespace DAL.Masterdaten
 
         public void UpdateLizenz(FirmaItemView Firma, string Lizenzschlüssel)
         {
+            if (dsMasterDaten.Tables["master_firmen"] == null) Fill();
+
             DataTable tblMasterFirmen
                 = dsMasterDaten.Tables["master_firmen"];
 

@@ -41,6 +41,15 @@ namespace DAL.Master.Tests
             return Befehl.ExecuteScalar();
         }
 
+        /// <summary>
+        /// Trägt die Firma "Muster GmbH" (Firma1) ohne Lizenz ein
+        /// </summary>
+        protected void FirmaEintragen()
+        {
+            Abfrage("INSERT INTO master_firmen VALUES (@p0, 'Muster GmbH', 'Adressen', 'Konstanten', 'Artikel', "
+                + "'Artikel_Textbausteine', 'Firma1', '', @p1)", Guid.NewGuid(), DateTime.Today);
+        }
+
         public void Dispose()
         {
             Verbindung.Close();

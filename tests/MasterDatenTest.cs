@@ -10,8 +10,7 @@ namespace DAL.Master.Tests
         [Fact]
         public void LiestAlleStammdatenInEinemBatch()
         {
-            Abfrage("INSERT INTO master_firmen VALUES (@p0, 'Muster GmbH', 'Adressen', 'Konstanten', 'Artikel', "
-                + "'Artikel_Textbausteine', 'Firma1', '', @p1)", Guid.NewGuid(), DateTime.Today);
+            FirmaEintragen();
             Abfrage("INSERT INTO master_benutzer VALUES (@p0, 'Meier', 'geheim')", Guid.NewGuid());
             Abfrage("INSERT INTO master_version VALUES (@p0, '1.9.0', @p1), (@p2, '1.10.0', @p1)",
                 Guid.NewGuid(), DateTime.Today, Guid.NewGuid());
