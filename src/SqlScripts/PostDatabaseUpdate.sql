@@ -1,0 +1,2 @@
+-- Nach jedem Datenbankupdate: die Statistiken der Tabellen neu erheben
+ANALYZE;
