@@ -34,7 +34,7 @@ namespace DAL.Master.Tests
         public void FehlerImUpdateNimmtAllesZurueck()
         {
             FirmaEintragen();
-            Abfrage("INSERT INTO master_tabellenversionen VALUES ('Firma1_Berechtigungen', 1)");
+            Abfrage("INSERT INTO master_tabellenversionen VALUES (@p0, @p1)", "Firma1_Berechtigungen", 1);
             MasterDaten Stammdaten = new MasterDaten(Datenbank);
 
             Assert.ThrowsAny<Exception>(() => Update(Stammdaten).PerformUpdate());
@@ -47,7 +47,7 @@ namespace DAL.Master.Tests
         [Fact]
         public void TabellenVersionOhneEintragIstMinusEins()
         {
-            Abfrage("INSERT INTO master_tabellenversionen VALUES ('Adressen', 3)");
+            Abfrage("INSERT INTO master_tabellenversionen VALUES (@p0, @p1)", "Adressen", 3);
             MasterDaten Stammdaten = new MasterDaten(Datenbank);
 
             Assert.Equal(3, Stammdaten.TabellenVersion("Adressen"));

@@ -46,8 +46,8 @@ namespace DAL.Master.Tests
         /// </summary>
         protected void FirmaEintragen()
         {
-            Abfrage("INSERT INTO master_firmen VALUES (@p0, 'Muster GmbH', 'Adressen', 'Konstanten', 'Artikel', "
-                + "'Artikel_Textbausteine', 'Firma1', '', @p1)", Guid.NewGuid(), DateTime.Today);
+            Abfrage("INSERT INTO master_firmen VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8)", Guid.NewGuid(),
+                "Muster GmbH", "Adressen", "Konstanten", "Artikel", "Artikel_Textbausteine", "Firma1", "", DateTime.Today);
         }
 
         public void Dispose()

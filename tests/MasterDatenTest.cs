@@ -11,11 +11,11 @@ namespace DAL.Master.Tests
         public void LiestAlleStammdatenInEinemBatch()
         {
             FirmaEintragen();
-            Abfrage("INSERT INTO master_benutzer VALUES (@p0, 'Meier', 'geheim')", Guid.NewGuid());
-            Abfrage("INSERT INTO master_version VALUES (@p0, '1.9.0', @p1), (@p2, '1.10.0', @p1)",
-                Guid.NewGuid(), DateTime.Today, Guid.NewGuid());
-            Abfrage("INSERT INTO master_tabellen VALUES (@p0, 'Konstanten', 'Konstanten')", Guid.NewGuid());
-            Abfrage("INSERT INTO master_pfade VALUES ('http://localhost/update')");
+            Abfrage("INSERT INTO master_benutzer VALUES (@p0, @p1, @p2)", Guid.NewGuid(), "Meier", "geheim");
+            Abfrage("INSERT INTO master_version VALUES (@p0, @p1, @p2), (@p3, @p4, @p2)",
+                Guid.NewGuid(), "1.9.0", DateTime.Today, Guid.NewGuid(), "1.10.0");
+            Abfrage("INSERT INTO master_tabellen VALUES (@p0, @p1, @p1)", Guid.NewGuid(), "Konstanten");
+            Abfrage("INSERT INTO master_pfade VALUES (@p0)", "http://localhost/update");
 
             MasterDaten Stammdaten = new MasterDaten(Datenbank);
 
@@ -27,7 +27,7 @@ namespace DAL.Master.Tests
             Assert.Equal(TabellenTyp.Konstanten, Tabelle.Typ);
             Assert.Equal("http://localhost/update", Stammdaten.UpdateURL);
 
-            Abfrage("INSERT INTO master_benutzer VALUES (@p0, 'Schulz', '')", Guid.NewGuid());
+            Abfrage("INSERT INTO master_benutzer VALUES (@p0, @p1, @p2)", Guid.NewGuid(), "Schulz", "");
             Assert.Equal(2, Stammdaten.Benutzer.Length);
             Stammdaten.Clear();
             Assert.Equal(3, Stammdaten.Benutzer.Length);
