@@ -10,7 +10,6 @@ namespace DBAL.SQL.Client
     {
         #region Privates
         private IDbConnection _Connection = null;
-        private IDbTransaction _Transaction = null;
         private string _CommandText = "";
         internal readonly NpgsqlCommand NpgsqlCommand = new NpgsqlCommand();
         #endregion
@@ -38,12 +37,8 @@ namespace DBAL.SQL.Client
 
         public IDbTransaction Transaction
         {
-            get { return _Transaction; }
-            set
-            {
-                _Transaction = value;
-                NpgsqlCommand.Transaction = (NpgsqlTransaction)value;
-            }
+            get { return NpgsqlCommand.Transaction; }
+            set { NpgsqlCommand.Transaction = (NpgsqlTransaction)value; }
         }
 
         public NpgsqlParameterCollection Parameters
