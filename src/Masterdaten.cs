@@ -61,7 +61,8 @@ namespace DAL.Masterdaten
             }
             catch (Exception )
             {
-                dsMasterDaten.Clear();
+                Clear();
+                throw;
             }
         }
         #endregion
