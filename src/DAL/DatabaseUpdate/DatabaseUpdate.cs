@@ -52,9 +52,9 @@ namespace DAL.DatabaseUpdate
                     continue;
 
                 if (ResourceName.StartsWith (DatabaseUpdateRessourceName))
-                    DatabaseUpdateSQLScripts.Add (ScriptName, ResourceName);
+                    DatabaseUpdateSQLScripts.Add (new Version (ScriptMajor, ScriptMinor), ResourceName);
                 else
-                    FirmaUpdateSQLScripts.Add (ScriptName, ResourceName);
+                    FirmaUpdateSQLScripts.Add (new Version (ScriptMajor, ScriptMinor), ResourceName);
             }
         }
 
