@@ -24,6 +24,7 @@ namespace DAL.Masterdaten
 			Textbausteintabelle = (string)drFirma["Textbausteine"];			
 			Artikeltabelle = (string)drFirma["Artikel"];
             TabellenPräfix = (string)drFirma["TabellenPräfix"];
+			Berechtigungstabelle = TabellenPräfix + "_Berechtigungen";
 
 			try
 			{

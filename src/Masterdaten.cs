@@ -265,14 +265,14 @@ namespace DAL.Masterdaten
         /// <summary>
         /// Führt das SQL script aus
         /// </summary>
-		private void ExceuteSQL(string script)
+		private void ExceuteSQL(string script, params IDataParameter[] Parameters)
         {
             // SQL Script Ausführen, DBAL
             IDbTransaction myTransaction = _Database.ServerConnection.BeginTransaction();
 
             try
             {
-                _Database.ExecuteSQLScript(script, myTransaction);
+                _Database.ExecuteSQLScript(script, myTransaction, Parameters);
 
                 // Transaktion bestätigen
                 myTransaction.Commit();
@@ -413,9 +413,8 @@ namespace DAL.Masterdaten
 
             ScriptFirma = itmTabellennamen.ReplaceTablenames(ScriptFirma);
 
-            ScriptFirma = ScriptFirma.Replace("$BENUTZERNAME$", Firmenadministrator.Benutzername);
-
-            ExceuteSQL(ScriptFirma);
+            ExceuteSQL(ScriptFirma,
+                new global::DBAL.SQL.Client.SqlParameter("@Benutzername", Firmenadministrator.Benutzername));
 
             if (dsMasterDaten.Tables["master_firmen"] == null) Fill();
 

@@ -1,5 +1,7 @@
 using System;
+using System.Data;
 using DAL.Masterdaten;
+using DAL.Masterdaten.DBAL;
 using Xunit;
 
 namespace DAL.Master.Tests
@@ -34,7 +36,7 @@ namespace DAL.Master.Tests
             TabellenItemView Konstanten = Stammdaten.AddKonstantentabelle("Konstanten");
             TabellenItemView Adressen = Stammdaten.AddAdresstabelle("Adressen", Konstanten);
             TabellenItemView Artikel = Stammdaten.AddArtikeltabelle("Artikel", Konstanten);
-            BenutzerItemView Administrator = Stammdaten.Benutzer[0];
+            BenutzerItemView Administrator = Stammdaten.AddBenutzer("O'Neill", "");
 
             Assert.Equal("Firma1", Stammdaten.AddFirma("A", Konstanten, Adressen, Artikel, Administrator, 0).TabellenPräfix);
             Assert.Equal("Firma2", Stammdaten.AddFirma("B", Konstanten, Adressen, Artikel, Administrator, 5).TabellenPräfix);
@@ -43,7 +45,22 @@ namespace DAL.Master.Tests
 
             Assert.Equal(4, Stammdaten.Firmen.Length);
             Assert.True(TabelleVorhanden("Artikel_Textbausteine"));
-            Assert.Equal("Administrator", Abfrage("SELECT Benutzername FROM Firma2_Berechtigungen"));
+            Assert.True(TabelleVorhanden(Stammdaten.Firmen[1].Berechtigungstabelle));
+            Assert.Equal("O'Neill", Abfrage("SELECT Benutzername FROM Firma2_Berechtigungen"));
+        }
+
+        [Fact]
+        public void FirmenDataAdapterSchreibtDieTextbausteintabelleZurueck()
+        {
+            FirmaEintragen();
+            FirmenDataAdapter DAFirmen = new FirmenDataAdapter(Verbindung);
+            DataSet dsFirmen = new DataSet();
+            DAFirmen.Fill(dsFirmen);
+
+            dsFirmen.Tables["master_firmen"].Rows[0]["Textbausteine"] = "Artikel2_Textbausteine";
+            DAFirmen.Update(dsFirmen);
+
+            Assert.Equal("Artikel2_Textbausteine", new MasterDaten(Datenbank).Firmen[0].Textbausteintabelle);
         }
     }
 }

@@ -37,7 +37,7 @@ namespace DAL.Masterdaten.DBAL
             // 
             // UpdateCommand
             // 
-            this.UpdateCommand.CommandText = @"UPDATE master_firmen SET ID = @ID, Firmenbezeichnung = @Firmenbezeichnung, Adressen = @Adressen, Konstanten = @Konstanten, TabellenPräfix = @TabellenPräfix, Lizenz = @Lizenz, Artikel =@Artikel, LetzterZugriff = @LetzterZugriff WHERE (ID = @ID)";
+            this.UpdateCommand.CommandText = @"UPDATE master_firmen SET ID = @ID, Firmenbezeichnung = @Firmenbezeichnung, Adressen = @Adressen, Konstanten = @Konstanten, Textbausteine = @Textbausteine, TabellenPräfix = @TabellenPräfix, Lizenz = @Lizenz, Artikel =@Artikel, LetzterZugriff = @LetzterZugriff WHERE (ID = @ID)";
             this.UpdateCommand.Parameters.Add(new SqlParameter("@ID", System.Data.SqlDbType.UniqueIdentifier, 16, "ID"));
             this.UpdateCommand.Parameters.Add(new SqlParameter("@Firmenbezeichnung", System.Data.SqlDbType.NVarChar, 50, "Firmenbezeichnung"));
             this.UpdateCommand.Parameters.Add(new SqlParameter("@Adressen", System.Data.SqlDbType.NVarChar, 50, "Adressen"));

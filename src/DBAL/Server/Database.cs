@@ -29,11 +29,11 @@ namespace DBAL
         }
 
         /// <summary>
-        /// Führt das SQL Script in der Transaktion aus
+        /// Führt das SQL Script mit den Parametern in der Transaktion aus
         /// </summary>
-        public void ExecuteSQLScript(string Script, IDbTransaction Transaction)
+        public void ExecuteSQLScript(string Script, IDbTransaction Transaction, params IDataParameter[] Parameters)
         {
-            ServerConnection.ExecuteSQLScript(Script, Transaction);
+            ServerConnection.ExecuteSQLScript(Script, Transaction, Parameters);
         }
         #endregion
     }

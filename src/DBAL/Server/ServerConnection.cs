@@ -98,11 +98,12 @@ namespace DBAL
         }
 
         /// <summary>
-        /// Führt das SQL Script in der Transaktion aus
+        /// Führt das SQL Script mit den Parametern in der Transaktion aus
         /// </summary>
-        public void ExecuteSQLScript(string Script, IDbTransaction Transaction)
+        public void ExecuteSQLScript(string Script, IDbTransaction Transaction, params IDataParameter[] Parameters)
         {
             NpgsqlCommand Command = new NpgsqlCommand(Script, NpgsqlConnection, (NpgsqlTransaction)Transaction);
+            Command.Parameters.AddRange(Parameters);
             Command.ExecuteNonQuery();
         }
         #endregion
