@@ -3,7 +3,6 @@ using System.Collections;
 using System.Data;
 using System.IO;
 using System.Reflection;
-using System.Data.SqlClient;
 using System.Text;
 using DAL.Common;
 using DAL.Masterdaten.DBAL;
