@@ -261,11 +261,11 @@ namespace DAL.Masterdaten
         }
         #endregion
 
-        #region ExceuteSQL
+        #region ExecuteSQL
         /// <summary>
         /// Führt das SQL script aus
         /// </summary>
-		private void ExceuteSQL(string script, params IDataParameter[] Parameters)
+		private void ExecuteSQL(string script, params IDataParameter[] Parameters)
         {
             // SQL Script Ausführen, DBAL
             IDbTransaction myTransaction = _Database.ServerConnection.BeginTransaction();
@@ -325,7 +325,7 @@ namespace DAL.Masterdaten
             ScriptAdresstabelle = ScriptAdresstabelle.Replace("$KONSTANTEN$", Konstantentabelle.Name);
 
 
-            ExceuteSQL(ScriptAdresstabelle);
+            ExecuteSQL(ScriptAdresstabelle);
 
             return InsertTabelle(TabellenTyp.Adressen, Adresstabelle);
         }
@@ -349,7 +349,7 @@ namespace DAL.Masterdaten
             ScriptArtikeltabelle = ScriptArtikeltabelle.Replace("$KONSTANTEN$", 
                 Konstantentabelle.Name);
 
-            ExceuteSQL(ScriptArtikeltabelle);
+            ExecuteSQL(ScriptArtikeltabelle);
 
             return InsertTabelle(TabellenTyp.Artikel, Artikeltabelle);
         }
@@ -413,7 +413,7 @@ namespace DAL.Masterdaten
 
             ScriptFirma = itmTabellennamen.ReplaceTablenames(ScriptFirma);
 
-            ExceuteSQL(ScriptFirma,
+            ExecuteSQL(ScriptFirma,
                 new global::DBAL.SQL.Client.SqlParameter("@Benutzername", Firmenadministrator.Benutzername));
 
             if (dsMasterDaten.Tables["master_firmen"] == null) Fill();
