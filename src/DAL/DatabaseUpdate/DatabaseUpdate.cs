@@ -134,18 +134,18 @@ namespace DAL.DatabaseUpdate
 
         public void PerformVersionUpdate(IDbTransaction UpdateTransaction)
         {
-            VersionDataAdapter VersionDataSet = new VersionDataAdapter (Database.ServerConnection);
+            VersionDataAdapter DAVersion = new VersionDataAdapter (Database.ServerConnection);
             if (UpdateTransaction != null)
-                VersionDataSet.InsertCommand.Transaction = UpdateTransaction;
-            VersionDataSet.AddVersion (AssemblyName.Version.ToString (), DateTime.Today);
+                DAVersion.InsertCommand.Transaction = UpdateTransaction;
+            DAVersion.AddVersion (AssemblyName.Version.ToString (), DateTime.Today);
         }
 
         public void PerformVersionUpdate(IDbTransaction UpdateTransaction, ServerConnection ServerConnection)
         {
-            VersionDataAdapter VersionDataSet = new VersionDataAdapter (ServerConnection);
+            VersionDataAdapter DAVersion = new VersionDataAdapter (ServerConnection);
             if (UpdateTransaction != null)
-                VersionDataSet.InsertCommand.Transaction = UpdateTransaction;
-            VersionDataSet.AddVersion (AssemblyName.Version.ToString (), DateTime.Today);
+                DAVersion.InsertCommand.Transaction = UpdateTransaction;
+            DAVersion.AddVersion (AssemblyName.Version.ToString (), DateTime.Today);
         }
     }
 }
