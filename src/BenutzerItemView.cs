@@ -8,10 +8,10 @@ namespace DAL.Masterdaten
 		public readonly string Benutzername;
 		public readonly string Passwort;
 		
-		public BenutzerItemView(DataRow drBerechtigung) : base(drBerechtigung)
+		public BenutzerItemView(DataRow drBenutzer) : base(drBenutzer)
 		{
-			Benutzername = drBerechtigung["Benutzername"].ToString();
-			Passwort = drBerechtigung["Passwort"].ToString();
+			Benutzername = drBenutzer["Benutzername"].ToString();
+			Passwort = drBenutzer["Passwort"].ToString();
 		}
 
 		public override string ToString()
